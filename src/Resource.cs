@@ -1,0 +1,4 @@
+public class Resource {
+    public int gold;
+    public int cash;
+}
