@@ -4,6 +4,7 @@ using System.Xml.Serialization;
 public class GameSetting {
     public enum BANK_SOURCE { TOPBAR }
 
+    const string FILE_NAME = "setting.xml";
     static XmlSerializer serializer = new(typeof(GameSetting));
     static GameSetting instance;
 
@@ -13,7 +14,7 @@ public class GameSetting {
 
     public static GameSetting GetInstance() {
         if (instance == null) {
-            instance = File.Exists("setting.xml") ? (GameSetting)serializer.Deserialize(new StringReader(File.ReadAllText("setting.xml"))) : new();
+            instance = File.Exists(FILE_NAME) ? (GameSetting)serializer.Deserialize(new StringReader(File.ReadAllText(FILE_NAME))) : new();
         }
         return instance;
     }
@@ -29,7 +30,7 @@ public class GameSetting {
     }
 
     public void save() {
-        using Stream stream = File.Create("setting.xml");
+        using Stream stream = File.Create(FILE_NAME);
         serializer.Serialize(stream, this);
     }
 }
